@@ -105,10 +105,14 @@ public class GameplayScript : MonoBehaviour
 		
         if (isGameStarted && currentTime > 0 && !PauseMenuScript.isGamePaused)
         {
-
+            currentTime -= Time.deltaTime;
+            TimeText.text = ToMinuteSeconds(currentTime);
         }
         else if (isGameStarted && !isGameComplete && currentTime <= 0 && !PauseMenuScript.isGamePaused)
         {
+            // Time is up: the run ends as a crash does.
+            isGameComplete = true;
+            FindObjectOfType<CollisionDetection>().GameFail();
         }
     }
 
@@ -174,6 +178,7 @@ public class GameplayScript : MonoBehaviour
 	public void pausebuttonclicked(){
 		PlayClickSound();
 		HideGameButtons();
+		PauseMenuScript.isGamePaused = true;
 		// The game is frozen before the ad plays, so play does not continue behind it.
 		Time.timeScale = 0.0f ;
 		if(Advertisement.IsReady())
