@@ -12,7 +12,6 @@ public class LevelTests : Play
         return Run(commands);
     }
 
-    static bool Playing(string name) => Find(name).GetComponent<AudioSource>().isPlaying;
     static GameplayScript Level => Object.FindObjectOfType<GameplayScript>();
 
     [Fact]

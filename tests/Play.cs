@@ -36,4 +36,5 @@ public abstract class Play
 
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected static int Pref(string key) => PlayerPrefs.GetInt(key);
+    protected static bool Playing(string name) => Find(name).GetComponent<AudioSource>().isPlaying;
 }

@@ -8,7 +8,6 @@ using Xunit;
 public class VehicleSelectionTests : Play
 {
     static string Text(string name) => Find(name).GetComponent<Text>().text;
-    static bool Playing(string name) => Find(name).GetComponent<AudioSource>().isPlaying;
 
     [Fact]
     public void ScreenOpensOnBusOneAndInitialisesTheStoreOnce()
