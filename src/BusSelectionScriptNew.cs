@@ -94,9 +94,9 @@ public class BusSelectionScriptNew : MonoBehaviour
     {
 
 		// Arrows are hidden at bus 1 and bus 4, although the index wraps around in both click
-		// handlers.
-		if(currentBus == 1){ leftButton.SetActive(false); }else{ leftButton.SetActive(true);}
-		if(currentBus == 4){ rightButton.SetActive(false); }else{rightButton.SetActive(true);}
+		// handlers, and while a dialog is open, so the bus cannot change under it.
+		if(currentBus == 1 || BuyDialog.activeSelf || NotEnoughCashDialog.activeSelf){ leftButton.SetActive(false); }else{ leftButton.SetActive(true);}
+		if(currentBus == 4 || BuyDialog.activeSelf || NotEnoughCashDialog.activeSelf){ rightButton.SetActive(false); }else{rightButton.SetActive(true);}
 			
         if (Advertisement.IsReady())
         {

@@ -51,6 +51,7 @@ public class VehicleSelectionTests : Play
         PlayerPrefs.SetInt("UserCash", 3000);
         Run("load VehicleSelection", "click RightButtonClicked", "click BuyButtonClicked");
         Assert.NotNull(Find("BuyDialog"));
+        Assert.Null(Find("Left") ?? Find("Right"));
         Run("click YesButtonClickedBuyDialog");
         Assert.Equal(1000, Pref("UserCash"));
         Assert.Equal(1, Pref("Bus2Status"));
@@ -66,6 +67,7 @@ public class VehicleSelectionTests : Play
         PlayerPrefs.SetInt("UserCash", 100);
         Run("load VehicleSelection", "click RightButtonClicked", "click SelectButtonClicked");
         Assert.NotNull(Find("NotEnoughCashDialog"));
+        Assert.Null(Find("Left") ?? Find("Right"));
         Run("click OkButtonNotEnoughCash");
         Assert.Null(Find("NotEnoughCashDialog"));
         Assert.NotNull(Find("locked"));
