@@ -55,7 +55,7 @@ public class CollisionDetection : MonoBehaviour
     //For Game Complete
     void GameComplete()
     {
-		((VehicleCameraController)Camera.main.GetComponent<VehicleCameraController>()).target = null;
+		Camera.main.GetComponent<VehicleCameraController>().target = null;
 		 GameObject.Find("LevelComplete").GetComponent<Image>().enabled = true;
 		 GameObject.Find("Controls").SetActive(false);
 		// Timed sequence: wait overlay at 1.5 s, interstitial at 3 s, dialog at 5 s. Invoke uses
@@ -74,9 +74,9 @@ public class CollisionDetection : MonoBehaviour
     public void GameFail()
     {
 		
-		((VehicleCameraController)Camera.main.GetComponent<VehicleCameraController>()).target = null;
-		((VehicleCameraController)Camera.main.GetComponent<VehicleCameraController>()).targetFixedPosition = null;
-		((VehicleCameraController)Camera.main.GetComponent<VehicleCameraController>()).targetfrontPOS = null;
+		Camera.main.GetComponent<VehicleCameraController>().target = null;
+		Camera.main.GetComponent<VehicleCameraController>().targetFixedPosition = null;
+		Camera.main.GetComponent<VehicleCameraController>().targetfrontPOS = null;
 		GameObject.Find("Controls").SetActive(false);
 		Invoke ("PleaseWait", 1.5f);
 		Invoke("AdsCalling" , 3);

@@ -42,7 +42,7 @@ public class GameplayScript : MonoBehaviour
         // Static flag, reset so a previous run's result does not carry into this level.
         isGameComplete = false;
       
-		GameObject env = (Instantiate(Resources.Load("MTB ENV"))) as GameObject;
+		Instantiate(Resources.Load("MTB ENV"));
 
         int busType = PlayerPrefs.GetInt("SelectedBus");
 		busType = 1;
