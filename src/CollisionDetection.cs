@@ -4,14 +4,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 public class CollisionDetection : MonoBehaviour
 {
-	AudioSource ad;
+	AudioSource checkPointSound;
 	
     void Start()
     {
         // isGameComplete is static and would keep its value from the last run, so it is reset for
         // each level.
         GameplayScript.isGameComplete = false;
-		ad = GameObject.Find("CheckPointSound").GetComponent<AudioSource>();
+		checkPointSound = GameObject.Find("CheckPointSound").GetComponent<AudioSource>();
     }
 
     // Update is called once per frame
@@ -33,7 +33,7 @@ public class CollisionDetection : MonoBehaviour
         {
             // The checkpoint is disabled so it sounds only once.
             collider.gameObject.SetActive(false);
-			ad.Play();			
+			checkPointSound.Play();			
         }
         if (collider.tag == "CrashPlane" && !GameplayScript.isGameComplete)
         {
