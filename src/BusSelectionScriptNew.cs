@@ -246,7 +246,6 @@ public class BusSelectionScriptNew : MonoBehaviour
             }
 			else if (status == 1)
 			{				
-				int engineStatus = PlayerPrefs.GetInt("Car" + currentBus + "EngineStatus");
 				HideLockAndResetPriceAfterInApp();
 			}
         }else if(busNumber == 1){
@@ -337,8 +336,6 @@ public class BusSelectionScriptNew : MonoBehaviour
         if (selectedBusStatus == 1 || currentBus == 1)
         {
             PlayerPrefs.SetInt("SelectedBus", currentBus);
-
-            int selectedMode = PlayerPrefs.GetInt("SelectedMode");
 
             int currentLevel = PlayerPrefs.GetInt("CurrentLevel");
 			

@@ -134,7 +134,6 @@ public class GameplayScript : MonoBehaviour
     public void ShowGameComplete()
     {
 		
-        int selectedMode = PlayerPrefs.GetInt("SelectedMode");
         // totalLevels is the highest unlocked level. It starts at 1 when unset.
         int totalLevel = PlayerPrefs.GetInt("totalLevels",1);
         int currentLevel = PlayerPrefs.GetInt("CurrentLevel",1);
