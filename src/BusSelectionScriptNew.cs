@@ -86,7 +86,7 @@ public class BusSelectionScriptNew : MonoBehaviour
         PlayerPrefs.SetInt("Bus3Status", 1);
         PlayerPrefs.SetInt("Bus4Status", 1);
 		BusStatus (currentBus);
-		if(unlockAll){ unlockAll.SetActive(false); }else if((unlockAll != null)){ GameObject.Find("unlockall").SetActive(false); }
+		if(unlockAll){ unlockAll.SetActive(false); }
 
 	}
     // Update is called once per frame
@@ -170,11 +170,11 @@ public class BusSelectionScriptNew : MonoBehaviour
 	
     public void restoreButtonClicked()
     {
-		if(inAppSheet){ inAppSheet.SetActive(true); }else if((inAppSheet != null)){ GameObject.Find("inAppSheet").SetActive(true); }
+		if(inAppSheet){ inAppSheet.SetActive(true); }
 		SoomlaStore.RestoreTransactions ();
         if (SoomlaStore.TransactionsAlreadyRestored())
         {			
-			if(inAppSheet){ inAppSheet.SetActive(false); }else if((inAppSheet != null)){ GameObject.Find("inAppSheet").SetActive(false); }
+			if(inAppSheet){ inAppSheet.SetActive(false); }
         }
     }
 
@@ -429,8 +429,8 @@ public class BusSelectionScriptNew : MonoBehaviour
 	/// Clears the lock, Buy button and price for an owned bus or bus 1.
 	/// </summary>
 	private void HideLockAndResetPriceAfterInApp(){
-		if(Locked){ Locked.SetActive(false); }else if((Locked != null)){ GameObject.Find("locked").SetActive(false); }
-		if(BuyButton){ BuyButton.SetActive(false); }else if((BuyButton != null)){ GameObject.Find("Buy").SetActive(false); }
-		if(BusPriceText){ BusPriceText.text = ""; }else if((BusPriceText != null)){ GameObject.Find("BusPrice").GetComponent<Text>().text = ""; }
+		if(Locked){ Locked.SetActive(false); }
+		if(BuyButton){ BuyButton.SetActive(false); }
+		if(BusPriceText){ BusPriceText.text = ""; }
 	}
 }
